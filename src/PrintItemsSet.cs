@@ -174,6 +174,7 @@ namespace XPrintLib
 
             SelectModal sethoem = new SelectModal(true);
             sethoem.PopedomString = _PopedomString;
+            sethoem.SaveTarPath = _saveTarPath;
 
             if (sethoem.ShowDialog() == DialogResult.OK)
             {
@@ -233,6 +234,7 @@ namespace XPrintLib
         {
             SaveToXml xml = new SaveToXml();
             xml.LabelContainer_ = labelContainer1;
+            xml.SaveTarPath = _saveTarPath;
 
             string XMLConfigPath = string.Empty;
 

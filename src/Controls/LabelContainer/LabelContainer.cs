@@ -6,9 +6,7 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using WinControlsLib.Tool;
 using WinControlsLib;
-using WinControlsLib.Globals;
 using XPrintLib;
-using PrintClass.Trow;
 using XPrintLib.Core;
 using XPrintLib.Xml;
 
