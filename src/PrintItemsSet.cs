@@ -286,6 +286,8 @@ namespace XPrintLib
             // The grid now edits the label's PrintTextTag. Focusing textBox1 routes the next keys
             // to textBox1_KeyDown.
             this.propertyGrid1.SelectedObject = (XPrintLib.Controls.PrintTextTag)ptText.Tag;
+            // Re-reads the values when the same label is selected again after a move.
+            this.propertyGrid1.Refresh();
             textBox1.Enabled = true;
             textBox1.Focus();
         }
@@ -322,9 +324,9 @@ namespace XPrintLib
                 i = 10;
 
             Controls.PrintText pt;
-            // KeyValue codes follow the Keys enumeration: 37 to 40 are Left, Up, Right and Down,
-            // and 46 is Delete.
-            switch (e.KeyValue)
+            // KeyCode values follow the Keys enumeration: 37 to 40 are Left, Up, Right and Down,
+            // and 46 is Delete. Unlike KeyValue under Mono, KeyCode leaves Ctrl out.
+            switch ((int)e.KeyCode)
             {
                 case 38: //Up
                     // Relies on CurPrintText being set; the text box is only enabled after a label
@@ -350,7 +352,7 @@ namespace XPrintLib
             }
             // After any arrow move, the container's mouse-up handling runs on the moved label with
             // null event args, so a keyboard nudge gets the same follow-up as releasing the mouse.
-            if (e.KeyValue == 38 || e.KeyValue == 40 || e.KeyValue == 37 || e.KeyValue == 39)
+            if ((int)e.KeyCode == 38 || (int)e.KeyCode == 40 || (int)e.KeyCode == 37 || (int)e.KeyCode == 39)
             {
                 labelContainer1.printText_LabelMouseUp(labelContainer1.CurPrintText, null);
             }

@@ -325,11 +325,28 @@ namespace XPrintLib.Controls
             this.panel1.AutoScroll = false;
 
             // Captures the whole panel at its sheet size, not only the visible part of the
-            // picture.
+            // picture. Mono's DrawToBitmap leaves out the controls on the panel, so the picture and
+            // the labels are drawn here, from the bottom of the z-order up.
             Rectangle bounds = new Rectangle(0, 0, this.panel1.Width, this.panel1.Height);
             using (Bitmap bitmap = new Bitmap(bounds.Width, bounds.Height))
             {
-                this.panel1.DrawToBitmap(bitmap, bounds);
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(this.panel1.BackColor);
+                    for (int i = this.panel1.Controls.Count - 1; i >= 0; i--)
+                    {
+                        Control c = this.panel1.Controls[i];
+                        if (c == this.pictureBox1)
+                        {
+                            g.DrawImage(this.pictureBox1.Image, c.Bounds);
+                            continue;
+                        }
+                        g.FillRectangle(new SolidBrush(c.BackColor), c.Bounds);
+                        g.DrawString(c.Text, c.Font, new SolidBrush(c.ForeColor), c.Bounds);
+                        if (((Label)c).BorderStyle != BorderStyle.None)
+                            g.DrawRectangle(Pens.Black, c.Left, c.Top, c.Width - 1, c.Height - 1);
+                    }
+                }
                 imgPath = Application.StartupPath + "\\PrintTemp\\" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".jpg";
                 // The caller reads this path through ImgPath after OK. Cancel never sets it.
                 bitmap.Save(imgPath);

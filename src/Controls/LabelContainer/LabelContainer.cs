@@ -143,7 +143,6 @@ namespace XPrintLib.Controls.LabelContainer
 
             // The label must already be in TopPanel1 for its z-order to change.
             printText.BringToFront();
-            SetCurLabelAndCallPropertyGrid(printText);
             // Every child of TopPanel1 is taken as a PrintText and used without a null check, so
             // the panel must hold nothing else. Other labels are cleared here, then the new one is
             // highlighted.
@@ -193,6 +192,8 @@ namespace XPrintLib.Controls.LabelContainer
                 ((PrintTextTag)printText.Tag).Width = width;
                 ((PrintTextTag)printText.Tag).Height = height;
             }
+            // Selected once the tag is filled, so the grid shows the new label's values.
+            SetCurLabelAndCallPropertyGrid(printText);
 
         }
 
