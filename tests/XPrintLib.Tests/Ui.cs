@@ -41,7 +41,12 @@ namespace XPrintLib.Tests
                         Action<Form> next = queue.Count > 0 ? queue.Dequeue() : (f => { said.Add("unexpected " + f.Text); f.Close(); });
                         running = true;
                         // Posted, so that a message box the handler opens runs outside this tick.
-                        top.BeginInvoke((MethodInvoker)delegate { next(top); running = false; });
+                        top.BeginInvoke((MethodInvoker)delegate
+                        {
+                            try { next(top); }
+                            catch (Exception e) { said.Add("failed: " + e.Message); top.Close(); }
+                            finally { running = false; }
+                        });
                     }
                 };
                 timer.Start();
