@@ -341,8 +341,12 @@ namespace XPrintLib.Controls
                             g.DrawImage(this.pictureBox1.Image, c.Bounds);
                             continue;
                         }
-                        g.FillRectangle(new SolidBrush(c.BackColor), c.Bounds);
-                        g.DrawString(c.Text, c.Font, new SolidBrush(c.ForeColor), c.Bounds);
+                        using (SolidBrush back = new SolidBrush(c.BackColor))
+                        using (SolidBrush fore = new SolidBrush(c.ForeColor))
+                        {
+                            g.FillRectangle(back, c.Bounds);
+                            g.DrawString(c.Text, c.Font, fore, c.Bounds);
+                        }
                         if (((Label)c).BorderStyle != BorderStyle.None)
                             g.DrawRectangle(Pens.Black, c.Left, c.Top, c.Width - 1, c.Height - 1);
                     }
