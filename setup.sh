@@ -7,7 +7,9 @@ if ! dpkg -s $packages >/dev/null 2>&1; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $packages >/dev/null
 fi
-pgrep -x cupsd >/dev/null || cupsd
-for i in $(seq 30); do lpstat -r 2>/dev/null | grep -qx "scheduler is running" && break; sleep 1; done
+# Ask the scheduler itself: a cupsd killed with the last session can still be listed as a process.
+running() { lpstat -r 2>/dev/null | grep -qx "scheduler is running"; }
+running || cupsd
+for i in $(seq 30); do running && break; sleep 1; done
 lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
 lpadmin -d PDF
