@@ -135,12 +135,14 @@ namespace XPrintLib
         private void labelContainer1_CreateNewMadal(object sender, System.EventArgs e)
         {
             // Asks about saving only when the paper already has labels. The save handler ignores
-            // its null arguments, and the clearing below runs whatever the save outcome.
+            // its null arguments; when it saved nothing (name dialog cancelled or name taken), the
+            // template still has no name and the paper is kept.
             if (labelContainer1.TopPanel1.Controls.Count > 0)
             {
                 if (MessageBox.Show("当前打印模板还未保存,　是否保存 ?", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == System.Windows.Forms.DialogResult.Yes)
                 {
                     bt_SaveModal_Click(null, null);
+                    if (lb_MadalName.Text.Trim() == string.Empty) return;
                 }
             }
             // Both the panel's image and the tag's copy are cleared, so no old background survives

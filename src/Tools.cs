@@ -24,7 +24,7 @@ namespace XPrintLib
             // Adding half a unit of the last kept place, signed away from zero, lets the cut below
             // round half away from zero, e.g. Round(1.26, 1) gives 1.31, cut to 1.3.
             d += d >= 0 ? 5 * Math.Pow(10, -(i + 1)) : -5 * Math.Pow(10, -(i + 1));
-            String dstr = d.ToString();
+            String dstr = d.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             string[] strArry = dstr.Split('.');
             if (strArry.Length < 2)
@@ -41,7 +41,7 @@ namespace XPrintLib
                 strU = dstr.Substring(pointStart + 1, i);
             }
             String dstr2 = strE + "." + strU;
-            d = Double.Parse(dstr2);
+            d = Double.Parse(dstr2, System.Globalization.CultureInfo.InvariantCulture);
             return d;
         }
 

@@ -100,13 +100,15 @@ namespace XPrintLib.Controls
         /// <summary>
         /// Brings the label to the front on every move, hover included, so it paints above
         /// overlapping labels. Wide and High keep the size from before this step for the lock
-        /// below.
+        /// below; RightEdge and BottomEdge keep the edges that a left or top step must not move.
         /// </summary>
         private void PrintText_MouseMove(object sender, MouseEventArgs e)
         {
             this.BringToFront();
             int Wide = this.Width;
             int High = this.Height;
+            int RightEdge = this.Right;
+            int BottomEdge = this.Bottom;
             Control control = sender as Control;
             if (e.Button == MouseButtons.Left)
             {
@@ -166,11 +168,19 @@ namespace XPrintLib.Controls
                         break;
                 }
                 // Applied after every step. The lock check comes after it so a locked label keeps
-                // exactly its old size.
+                // exactly its old size. A left or top edge stops where the opposite edge allows.
                 if (control.Width < MinWidth)
+                {
                     control.Width = MinWidth;
+                    if (this.m_MousePointPosition == EnumMousePointPosition.MouseSizeLeft || this.m_MousePointPosition == EnumMousePointPosition.MouseSizeBottomLeft || this.m_MousePointPosition == EnumMousePointPosition.MouseSizeTopLeft)
+                        control.Left = RightEdge - MinWidth;
+                }
                 if (control.Height < MinHeight)
+                {
                     control.Height = MinHeight;
+                    if (this.m_MousePointPosition == EnumMousePointPosition.MouseSizeTop || this.m_MousePointPosition == EnumMousePointPosition.MouseSizeTopRight || this.m_MousePointPosition == EnumMousePointPosition.MouseSizeTopLeft)
+                        control.Top = BottomEdge - MinHeight;
+                }
 
                 // While the label is locked, any size change from this step is undone; moves still
                 // apply.

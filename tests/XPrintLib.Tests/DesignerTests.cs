@@ -37,6 +37,13 @@ namespace XPrintLib.Tests
             Assert.Equal(new[] { "当前打印模板还未保存,　是否保存 ?" }, Menu("pop_CreateNewModal"));
             Assert.Null(Paper.BackgroundImage);
             Assert.Equal(2, Paper.Controls.Count);
+
+            // Yes to saving, then the name dialog cancelled: the paper is kept.
+            Container.AddNewLabel("Label3", "x", 1, 1, 0, 0);
+            Ui.Answer = DialogResult.Yes;
+            try { Menu("pop_CreateNewModal", f => f.Close()); }
+            finally { Ui.Answer = DialogResult.No; }
+            Assert.NotNull(Label("Label3"));
         }
 
         [Fact]
@@ -103,6 +110,11 @@ namespace XPrintLib.Tests
             Assert.Equal(1.15, ((PrintTextTag)label.Tag).Height);
             Ui.Mouse(label, "OnMouseMove", MouseButtons.Left, 0, 0);
             Assert.Equal(new Size(18, 16), label.Size);
+            // Top-left corner dragged inward past the smallest size: the other edges stay.
+            Ui.Mouse(label, "OnMouseMove", MouseButtons.None, 1, 1);
+            Ui.Mouse(label, "OnMouseDown", MouseButtons.Left, 1, 1);
+            Ui.Mouse(label, "OnMouseMove", MouseButtons.Left, 11, 11);
+            Assert.Equal(new Rectangle(158, 69, 18, 16), label.Bounds);
 
             Menu("pop_Lock");
             Assert.True(((ToolStripMenuItem)Ui.Field(Container, "pop_Lock")).Checked);
@@ -254,6 +266,10 @@ namespace XPrintLib.Tests
             Assert.Equal(3, Tools.Round(2.5, 0));
             Assert.Equal(-1.3, Tools.Round(-1.25, 1));
             Assert.Equal(2.05, Tools.Round(80 / Tools.GetAbValue(), 2));
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { Assert.Equal(1.3, Tools.Round(1.26, 1)); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         }
     }
 }

@@ -15,9 +15,12 @@ namespace XPrintLib.Tests
     /// </summary>
     static class Ui
     {
+        /// <summary>The answer Run gives each message box.</summary>
+        public static DialogResult Answer = DialogResult.No;
+
         /// <summary>
-        /// Runs the action. Each message box that opens meanwhile is recorded and answered No
-        /// (or OK); every other modal window goes to the next handler, in order.
+        /// Runs the action. Each message box that opens meanwhile is recorded and answered with
+        /// Answer; every other modal window goes to the next handler, in order.
         /// </summary>
         public static List<string> Run(Action action, params Action<Form>[] handlers)
         {
@@ -34,7 +37,7 @@ namespace XPrintLib.Tests
                     if (top.GetType().FullName.Contains("MessageBox"))
                     {
                         said.Add((string)Field(top, "msgbox_text"));
-                        top.DialogResult = DialogResult.No;
+                        top.DialogResult = Answer;
                     }
                     else if (!running)
                     {
