@@ -207,7 +207,7 @@ namespace XPrintLib.Tests
             // Too large to fit: pinned near the container's corner.
             Ui.Grid(PaperTag, "Width", 60.0);
             Application.DoEvents();
-            Assert.Equal(Container.Left + 2, Paper.Left);
+            Assert.Equal(2, Paper.Left);
         }
 
         [Fact]

@@ -91,7 +91,7 @@ namespace XPrintLib.Tests
             Assert.Equal(3, Paper.Controls.Count);
             PrintText third = Label("Label3");
             Assert.Equal("金额", third.Text);
-            Assert.Equal(new Rectangle(300, Paper.Top + 1, 156, 35), third.Bounds);
+            Assert.Equal(new Rectangle(300, 1, 156, 35), third.Bounds);
             Assert.Equal(new Point(148, 139), Label("Label2").Location);
             Assert.NotNull(Paper.BackgroundImage);
             Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)Paper.BackgroundImage).GetPixel(250, 200).ToArgb());

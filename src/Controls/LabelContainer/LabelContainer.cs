@@ -55,11 +55,15 @@ namespace XPrintLib.Controls.LabelContainer
             foreach (object o in TopPanel1.Controls)
             {
                 PrintText tt = o as PrintText;
-                // Only the horizontal span is compared, with strict bounds. A label touching an
-                // edge is not highlighted.
-                if (tt.Left > e.X && tt.Left + tt.Width < e.X + e.Width)
+                // Both spans are compared, with strict bounds. A label touching an edge is not
+                // highlighted, and a label outside loses its highlight.
+                if (tt.Left > e.X && tt.Left + tt.Width < e.X + e.Width && tt.Top > e.Y && tt.Top + tt.Height < e.Y + e.Height)
                 {
                     tt.BackColor = Color.Yellow;
+                }
+                else
+                {
+                    tt.BackColor = Color.Transparent;
                 }
             }
         }
@@ -87,10 +91,10 @@ namespace XPrintLib.Controls.LabelContainer
             {
                 // When the page does not fit in both directions it is pinned near the top-left
                 // instead of centred, and the shadow keeps its 5 px offset.
-                TopPanel1.Left = Left + 2;
-                TopPanel1.Top = Top + 2;
-                panel2.Left = Left + 2 + 5;
-                panel2.Top = Top + 2 + 5;
+                TopPanel1.Left = 2;
+                TopPanel1.Top = 2;
+                panel2.Left = 2 + 5;
+                panel2.Top = 2 + 5;
             }
 
         }
@@ -116,8 +120,9 @@ namespace XPrintLib.Controls.LabelContainer
             addLabel_.SetLabel(TopPanel1);
             if (addLabel_.ShowDialog() == DialogResult.OK)
             {
-                AddNewLabel(addLabel_.LabelName, addLabel_.LabelText, TopPanel1.Top + 1, TopPanel1.Left + 1, 0, 0);
+                AddNewLabel(addLabel_.LabelName, addLabel_.LabelText, 1, 1, 0, 0);
             }
+            addLabel_.Dispose();
         }
 
         /// <summary>
@@ -247,8 +252,9 @@ namespace XPrintLib.Controls.LabelContainer
             foreach (object o in TopPanel1.Controls)
             {
                 PrintText tt = o as PrintText;
-                // Labels are matched by Name. curPrintText starts as a PrintText that was never
-                // added, so with no selection the search fails and the warning is shown.
+                // Labels are matched by Name. curPrintText starts, and after a delete starts again,
+                // as a PrintText that was never added, so with no selection the search fails and
+                // the warning is shown.
                 if (tt.Name == curPrintText.Name)
                 {
                     flag = true;
@@ -261,6 +267,8 @@ namespace XPrintLib.Controls.LabelContainer
                 return;
             }
             TopPanel1.Controls.Remove(curPrintText);
+            curPrintText.Dispose();
+            curPrintText = new PrintText();
             TopPanel1.Refresh();
 
         }
@@ -305,6 +313,7 @@ namespace XPrintLib.Controls.LabelContainer
             XPrintLib.Xml.ViewXML view = new XPrintLib.Xml.ViewXML();
             view.SetFilePath = s1;
             view.ShowDialog();
+            view.Dispose();
         }
 
         #endregion

@@ -24,6 +24,8 @@ namespace XPrintLib.Controls.LabelContainer
             {
                 // With OpenStyle the picture goes through the editor first. Otherwise it is saved
                 // as is into PrintTemp.
+                // The image replaced below is disposed at the end, so its file is released.
+                Image old = this.backgroundImage;
                 if (value != null)
                 {
                     Image image = null;
@@ -53,6 +55,7 @@ namespace XPrintLib.Controls.LabelContainer
                             BackGroundPath = BackGroundPath.Replace(Application.StartupPath + "\\PrintTemp\\", string.Empty);
                             Tools.ImgLoadFlag = true;
                         }
+                        pet.Dispose();
                     }
                     else
                     {
@@ -78,6 +81,7 @@ namespace XPrintLib.Controls.LabelContainer
                 }
                 // Also runs after the editor is cancelled. The rejected case returns before
                 // reaching it.
+                if (old != null && old != this.backgroundImage) old.Dispose();
                 this.TopPanel_1.Refresh();
             }
         }
