@@ -326,35 +326,34 @@ namespace XPrintLib
                 i = 10;
 
             Controls.PrintText pt;
-            // KeyCode values follow the Keys enumeration: 37 to 40 are Left, Up, Right and Down,
-            // and 46 is Delete. Unlike KeyValue under Mono, KeyCode leaves Ctrl out.
-            switch ((int)e.KeyCode)
+            // Unlike KeyValue under Mono, KeyCode leaves Ctrl out.
+            switch (e.KeyCode)
             {
-                case 38: //Up
+                case Keys.Up:
                     // Relies on CurPrintText being set; the text box is only enabled after a label
                     // has been selected.
                     pt = labelContainer1.CurPrintText;
                     pt.Top = pt.Top - i;
                     break;
-                case 40: //Down
+                case Keys.Down:
                     pt = labelContainer1.CurPrintText;
                     pt.Top = pt.Top + i;
                     break;
-                case 37: //Left
+                case Keys.Left:
                     pt = labelContainer1.CurPrintText;
                     pt.Left = pt.Left - i;
                     break;
-                case 39: //Right
+                case Keys.Right:
                     pt = labelContainer1.CurPrintText;
                     pt.Left = pt.Left + i;
                     break;
-                case 46: //delete
+                case Keys.Delete:
                     labelContainer1.pop_DeleteLabel_Click(null, null);
                     break;
             }
             // After any arrow move, the container's mouse-up handling runs on the moved label with
             // null event args, so a keyboard nudge gets the same follow-up as releasing the mouse.
-            if ((int)e.KeyCode == 38 || (int)e.KeyCode == 40 || (int)e.KeyCode == 37 || (int)e.KeyCode == 39)
+            if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)
             {
                 labelContainer1.printText_LabelMouseUp(labelContainer1.CurPrintText, null);
             }
