@@ -151,7 +151,7 @@ namespace XPrintLib
             labelContainer1.TopPanel1.BackgroundImage = null;
             ((XPrintLib.Controls.LabelContainer.LabelContainerTag)(labelContainer1.Tag)).BackGroundImage = null;
 
-            // The third and fourth arguments are Y then X (compare the import at 159): both
+            // The third and fourth arguments are Y then X, as in the open handler's import: both
             // starter labels sit at X 148, at Y 59 and 139, with width and height 0.
             labelContainer1.AddNewLabel("Label1", "标签1", 59, 148, 0.00, 0.00);
             labelContainer1.AddNewLabel("Label2", "标签2", 139, 148, 0.00, 0.00);
@@ -174,19 +174,19 @@ namespace XPrintLib
         {
             XmlDocument xml = new XmlDocument();
 
-            SelectModal sethoem = new SelectModal(true);
-            sethoem.PopedomString = _PopedomString;
-            sethoem.SaveTarPath = _saveTarPath;
+            SelectModal selectModal = new SelectModal(true);
+            selectModal.PopedomString = _PopedomString;
+            selectModal.SaveTarPath = _saveTarPath;
 
-            if (sethoem.ShowDialog() == DialogResult.OK)
+            if (selectModal.ShowDialog() == DialogResult.OK)
             {
                 // Parses the stored XML text; malformed text throws here before anything on the
                 // paper is cleared.
-                xml.LoadXml(sethoem.SelectAModal.XmlModal);
+                xml.LoadXml(selectModal.SelectAModal.XmlModal);
 
                 if (xml != null)
                 {
-                    lb_MadalName.Text = sethoem.SelectAModal.PrintModalName;
+                    lb_MadalName.Text = selectModal.SelectAModal.PrintModalName;
                     labelContainer1.TopPanel1.Controls.Clear();
                     labelContainer1.TopPanel1.BackgroundImage = null;
                     ((XPrintLib.Controls.LabelContainer.LabelContainerTag)(labelContainer1.Tag)).BackGroundImage = null;
@@ -212,10 +212,10 @@ namespace XPrintLib
                     // The background is stored as bytes. The MemoryStream is left open because an
                     // Image from Image.FromStream needs its stream for as long as the image is
                     // used.
-                    if (sethoem.SelectAModal.BackImg != null)
+                    if (selectModal.SelectAModal.BackImg != null)
                     {
-                        MemoryStream TxtStream = new MemoryStream(sethoem.SelectAModal.BackImg);
-                        Image img = Image.FromStream(TxtStream);
+                        MemoryStream imgStream = new MemoryStream(selectModal.SelectAModal.BackImg);
+                        Image img = Image.FromStream(imgStream);
                         ((XPrintLib.Controls.LabelContainer.LabelContainerTag)(labelContainer1.Tag)).BackGroundImage = img;
                     }
                     #endregion
@@ -287,7 +287,7 @@ namespace XPrintLib
         {
             // The grid now edits the label's PrintTextTag. Focusing textBox1 routes the next keys
             // to textBox1_KeyDown.
-            this.propertyGrid1.SelectedObject = (XPrintLib.Controls.PrintTextTag)ptText.Tag;
+            this.propertyGrid1.SelectedObject = ptText.Tag;
             // Re-reads the values when the same label is selected again after a move.
             this.propertyGrid1.Refresh();
             textBox1.Enabled = true;
@@ -301,7 +301,7 @@ namespace XPrintLib
         {
             // Selecting the paper puts the container's tag in the grid and disables the text box,
             // so arrow keys and Delete no longer act on a label.
-            this.propertyGrid1.SelectedObject = (XPrintLib.Controls.LabelContainer.LabelContainerTag)labelContainer1.Tag;
+            this.propertyGrid1.SelectedObject = labelContainer1.Tag;
             textBox1.Enabled = false;
 
             // The cast in the foreach expects every child of TopPanel1 to be a PrintText; any
