@@ -48,7 +48,7 @@ namespace XPrintLib.Controls.LabelContainer
             Rectory.SetRectangel += new SetControlRectangle.SelectRectangel(Rectory_SetRectangel);
         }
 
-        private void Rectory_SetRectangel(object sneder, Rectangle e)
+        private void Rectory_SetRectangel(object sender, Rectangle e)
         {
             // Requires a parent; the window title shows the selected rectangle.
             Parent.Text = "X-Print  Beta1中文版     " + e.ToString();
@@ -205,40 +205,40 @@ namespace XPrintLib.Controls.LabelContainer
 
         private void pop_Lock_Click(object sender, EventArgs e)
         {
-            bool flag = CheckLockState(true);
+            bool locked = CheckLockState(true);
             foreach (object o in TopPanel1.Controls)
             {
                 PrintText tt = o as PrintText;
-                tt.LockLabelSize(flag);
+                tt.LockLabelSize(locked);
             }
 
         }
 
         /// <summary>
-        /// Returns true when pop_Lock was unchecked before the call. With flag true it also toggles
-        /// the check. Example: unchecked, then clicked, gives a checked item and
+        /// Returns true when pop_Lock was unchecked before the call. With toggle true it also
+        /// toggles the check. Example: unchecked, then clicked, gives a checked item and
         /// LockLabelSize(true) on every label.
         /// </summary>
-        private bool CheckLockState(bool flag)
+        private bool CheckLockState(bool toggle)
         {
-            bool flag1 = true;
+            bool wasUnlocked = true;
             if (pop_Lock.Checked)
             {
-                if (flag)
+                if (toggle)
                 {
                     pop_Lock.Checked = false;
                 }
-                flag1 = false;
+                wasUnlocked = false;
 
             }
             else
             {
-                if (flag)
+                if (toggle)
                 {
                     pop_Lock.Checked = true;
                 }
             }
-            return flag1;
+            return wasUnlocked;
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace XPrintLib.Controls.LabelContainer
         /// <param name="e"></param>
         public void pop_DeleteLabel_Click(object sender, EventArgs e)
         {
-            bool flag = false;
+            bool found = false;
             foreach (object o in TopPanel1.Controls)
             {
                 PrintText tt = o as PrintText;
@@ -257,11 +257,11 @@ namespace XPrintLib.Controls.LabelContainer
                 // the warning is shown.
                 if (tt.Name == curPrintText.Name)
                 {
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
-            if (!flag)
+            if (!found)
             {
                 MessageBox.Show("请先选中标签后再删除. ", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -305,13 +305,13 @@ namespace XPrintLib.Controls.LabelContainer
         {
             XPrintLib.Xml.SaveToXml s2x = new XPrintLib.Xml.SaveToXml();
             s2x.LabelContainer_ = this;
-            string s1 = s2x.Analyze("");
+            string xmlPath = s2x.Analyze("");
             // An empty result means there is nothing to show. Otherwise the string is passed on as
             // a file path.
-            if (s1 == string.Empty) return;
+            if (xmlPath == string.Empty) return;
 
             XPrintLib.Xml.ViewXML view = new XPrintLib.Xml.ViewXML();
-            view.SetFilePath = s1;
+            view.SetFilePath = xmlPath;
             view.ShowDialog();
             view.Dispose();
         }
@@ -374,10 +374,8 @@ namespace XPrintLib.Controls.LabelContainer
             ((PrintTextTag)((PrintText)sender).Tag).Label1 = (PrintText)sender;
             // After a drag, the label's new location is copied into its tag so the saved position
             // matches the screen.
-            int x = ((PrintText)sender).Left;
-            int y = ((PrintText)sender).Top;
-            ((PrintTextTag)((PrintText)sender).Tag).PointX = x;
-            ((PrintTextTag)((PrintText)sender).Tag).PointY = y;
+            ((PrintTextTag)((PrintText)sender).Tag).PointX = ((PrintText)sender).Left;
+            ((PrintTextTag)((PrintText)sender).Tag).PointY = ((PrintText)sender).Top;
             SetCurLabelAndCallPropertyGrid((PrintText)sender);
 
             TopPanel1.Refresh();
