@@ -55,14 +55,14 @@ namespace XPrintLib.Controls
             // 78x35 matches the designer size.
             this.Width = 78;
             this.Height = 35;
-            this.Font = new Font("宋体", (float)9.00);   //设置字体大小
+            this.Font = new Font("宋体", 9F);   //设置字体大小
         }
 
         //设置高宽的时候动态同步坐标
         private void PrintText_Resize(object sender, EventArgs e)
         {
-            ((PrintTextTag)this.Tag).Height = Tools.Round(Convert.ToDouble(this.Height / Tools.GetAbValue()), 2);
-            ((PrintTextTag)this.Tag).Width = Tools.Round(Convert.ToDouble(this.Width / Tools.GetAbValue()), 2);
+            ((PrintTextTag)this.Tag).Height = Tools.Round(this.Height / Tools.GetAbValue(), 2);
+            ((PrintTextTag)this.Tag).Width = Tools.Round(this.Width / Tools.GetAbValue(), 2);
             // Repaints after every size change so the border follows the new bounds.
             this.Refresh();
         }
@@ -399,7 +399,7 @@ namespace XPrintLib.Controls
                     // Centimetres times Tools.GetAbValue(), rounded to whole pixels. When Label1's
                     // Tag is this object, the Resize handler then writes the width back from the
                     // rounded pixel size.
-                    Label1.Width = Convert.ToInt32(Tools.Round(Convert.ToDouble(value * Tools.GetAbValue()), 0));
+                    Label1.Width = Convert.ToInt32(Tools.Round(value * Tools.GetAbValue(), 0));
                 }
             }
         }
@@ -416,7 +416,7 @@ namespace XPrintLib.Controls
                 if (Label1 != null)
                 {
                     // Same conversion for the height.
-                    Label1.Height = Convert.ToInt32(Tools.Round(Convert.ToDouble(value * Tools.GetAbValue()), 0));
+                    Label1.Height = Convert.ToInt32(Tools.Round(value * Tools.GetAbValue(), 0));
                 }
             }
         }

@@ -67,7 +67,7 @@ namespace XPrintLib.PrintCore
                 e.Graphics.PageUnit = GraphicsUnit.Point;
                 unitsPerInch = 72;
             }
-            using (Font font = new Font("宋体", (float)9.00))
+            using (Font font = new Font("宋体", 9F))
             {
                 foreach (XmlNode node in xml["Setup"]["LabelSetup"].ChildNodes)
                 {

@@ -97,7 +97,7 @@ namespace XPrintLib.Controls.LabelContainer
             {
                 this.height = value;
                 // Centimetres times Tools.GetAbValue(), rounded to whole pixels.
-                this.TopPanel_1.Height = Convert.ToInt32(Tools.Round(Convert.ToDouble(value * Tools.GetAbValue()), 0));
+                this.TopPanel_1.Height = Convert.ToInt32(Tools.Round(value * Tools.GetAbValue(), 0));
             }
         }
 
@@ -110,7 +110,7 @@ namespace XPrintLib.Controls.LabelContainer
             set
             {
                 this.width = value;
-                this.TopPanel_1.Width = Convert.ToInt32(Tools.Round(Convert.ToDouble(value * Tools.GetAbValue()), 0));
+                this.TopPanel_1.Width = Convert.ToInt32(Tools.Round(value * Tools.GetAbValue(), 0));
             }
         }
 
