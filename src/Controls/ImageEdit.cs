@@ -80,8 +80,6 @@ namespace XPrintLib.Controls
         /// </summary>
         private void pictureBox1_MouseMove(object sender, MouseEventArgs e)
         {
-            int Wide = this.Width;
-            int High = this.Height;
             Control control = sender as Control;
             if (e.Button == MouseButtons.Left)
             {
